@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class door_krabsOffice : MonoBehaviour {
+	public GameObject collider_closed;
+	void Start () {
+		Open ();
+	}
+
+	public void Open () {
+		// Opening only turns off the blocking collider, and Close leaves it as it is.
+		collider_closed.SetActive (false);
+	}
+	public void Close () {
+	}
+}
