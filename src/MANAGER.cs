@@ -106,6 +106,7 @@ public class MANAGER : MonoBehaviour
 
     void AllowPausing()
     {
+        GAME.instance.AllowPausing(true);
     }
 
     public void EnterGameScene()

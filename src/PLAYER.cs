@@ -90,6 +90,7 @@ public class PLAYER : MonoBehaviour
 
         foreach(vaultDoor vd in doorCloseUponChocolate)
         {
+            vd.CloseDoor();
         }
 
         music_chase.SetActive(true);

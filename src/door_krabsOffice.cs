@@ -7,9 +7,10 @@ public class door_krabsOffice : MonoBehaviour {
 	}
 
 	public void Open () {
-		// Opening only turns off the blocking collider, and Close leaves it as it is.
+		// Opening only turns off the blocking collider, and Close turns it back on.
 		collider_closed.SetActive (false);
 	}
 	public void Close () {
+		collider_closed.SetActive (true);
 	}
 }

@@ -32,6 +32,8 @@ public class enemy_chaser : MonoBehaviour {
 		}
 
 		var duration = Random.Range (3.0f, 7.0f);
+		CancelInvoke ("Roam");
+		Invoke ("Roam", duration);
 	}
 	public void Disuaded () {
 		if (frozen) return;
