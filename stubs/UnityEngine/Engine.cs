@@ -68,6 +68,11 @@ namespace UnityEngine
             var word = command.Split(' ')[0];
             var rest = command.Substring(word.Length).Trim();
             var args = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            Guard("host", () => Command(word, rest, args));
+        }
+
+        static void Command(string word, string rest, string[] args)
+        {
             switch (word)
             {
                 case "wait": Steps(Seconds(args[0])); break;
@@ -94,7 +99,7 @@ namespace UnityEngine
                     var t = g?.transform;
                     Log(g == null ? "no " + rest : $"{rest} {(g.activeInHierarchy ? "on" : "off")} at {t.position} facing {t.forward} scale {t.localScale}");
                     break;
-                default: Log("unknown command: " + command); break;
+                default: Log($"unknown command: {word} {rest}".Trim()); break;
             }
         }
 
