@@ -135,7 +135,7 @@ namespace UnityEngine
             if (ui != null) Guard("host", ui);
             ui = null;
             foreach (var b in Running(true)) Call(b, "Update");
-            foreach (var t in timers.Where(Due).ToArray())
+            foreach (var t in timers.Where(t => Due(t.at)).ToArray())
             {
                 if (!timers.Contains(t)) continue;
                 if (t.owner.dead || t.every < 0) timers.Remove(t);
@@ -188,7 +188,6 @@ namespace UnityEngine
         static bool Alive(GameObject g) => !g.dead && g.Scene != null;
 
         // Due in this frame: by the time the clock moves on.
-        static bool Due(Timer t) => Due(t.at);
         static bool Due(double at) => at <= time + Time.deltaTime + 1e-6;
 
         // Stamped with the time at the frame's end.
@@ -292,7 +291,7 @@ namespace UnityEngine
             if (!methods.TryGetValue(key, out var m)) methods[key] = m = b.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m == null) return false;
             var args = m.GetParameters().Length == 0 ? null : new[] { value };
-            Guard($"{b.name}", () => m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null), $"{b.GetType().Name}.{name}");
+            Guard(b.name, () => m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null), $"{b.GetType().Name}.{name}");
             return true;
         }
 
