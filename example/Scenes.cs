@@ -186,12 +186,8 @@ public static class Scenes
 
     static void Music(string name, string clip) => Sound(Obj(name), clip, false).gameObject.AddComponent<music_muter>();
 
-    static Text Text(GameObject parent, string name, string text = "placeholder")
-    {
-        var t = Obj(name, parent).AddComponent<Text>();
-        t.text = text;
-        return t;
-    }
+    static void Text(GameObject parent, string name, string text = "placeholder")
+        => Obj(name, parent).AddComponent<Text>().text = text;
 
     static Button Button(GameObject parent, string name, Action onClick)
     {
