@@ -73,7 +73,7 @@ public class PlayerController : MonoBehaviour {
 			if (playerYVelocity < -maxFallSpeed) playerYVelocity = -maxFallSpeed;
 		} else {
 			// A steady downward push of -10 keeps isGrounded reliable on slopes.
-			playerYVelocity = -10;
+			if (playerYVelocity <= 0) playerYVelocity = -10;
 
 			if (Input.GetKeyDown (KeyCode.Space)) {
 				playerYVelocity = jumpForce;
