@@ -74,14 +74,14 @@ public class MANAGER : MonoBehaviour
 
     public void LoadMainMenu()
     {
-        UnloadScene("SampleScene");
+        UnloadScene(gameScene);
         LoadScene("MainMenu");
         CursorLock(false);
     }
 
     public void FinishGame_ReturnToMenu()
     {
-        UnloadScene("SampleScene");
+        UnloadScene(gameScene);
         LoadScene("MainMenu");
         CursorLock(false);
         // Credits load over the main menu; the coroutine leaves the menu as the active scene.
