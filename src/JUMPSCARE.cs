@@ -27,7 +27,7 @@ public class JUMPSCARE : MonoBehaviour {
 		cam.SetActive (true);
 
 		// enable chosen
-		enemyGraphics[id].gameObject.SetActive (true);
+		enemyGraphics[id].SetActive (true);
 		if (id == 0) {
 			// chaser
 			GetComponent<AudioSource>().PlayOneShot (jumpscare_chaser);

@@ -39,7 +39,6 @@ namespace UnityEngine
         public int layer;
         public bool activeSelf { get; internal set; } = true;
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         public GameObject(string name = "New Game Object")
         {
